@@ -51,8 +51,8 @@ public class LTFadeIn : MonoBehaviour {
     void Reset() {
         time = 0f;
         delay = 0f;
-        // Both keys sit at time zero with value one, so the default curve is flat.
-        easing = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0f, 1f));
+        // The default curve is a linear ramp from (0, 0) to (1, 1).
+        easing = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         playOnStart = false;
     }
 }

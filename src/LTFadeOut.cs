@@ -51,9 +51,8 @@ public class LTFadeOut : MonoBehaviour {
     void Reset() {
         time = 0f;
         delay = 0f;
-        // Default curve has both keys at time zero and value one, making it flat rather than a
-        // ramp.
-        easing = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0f, 1f));
+        // The default curve is a linear ramp from (0, 0) to (1, 1).
+        easing = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         playOnStart = false;
     }
 }

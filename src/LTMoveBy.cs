@@ -54,7 +54,7 @@ public class LTMoveBy : MonoBehaviour {
         delay = 0f;
         loopCount = 0;
         pingPongLoop = false;
-        easing = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0f, 1f));
+        easing = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         playOnStart = false;
     }
 }

@@ -43,7 +43,7 @@ public class LTScaleBy : MonoBehaviour {
         amount = Vector3.zero;
         time = 0f;
         delay = 0f;
-        easing = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0f, 1f));
+        easing = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         playOnStart = false;
     }
 }

@@ -159,4 +159,13 @@ public class ComponentTests {
         Play(1f);
         Assert.Equal(new Vector3(1.5f, 1.5f, 1f), idle.transform.localScale);
     }
+
+    [Fact]
+    public void AfterResetATweenIsHalfWayAtHalfItsTime() {
+        LTScaleBy scaleBy = new GameObject("balloon").AddComponent<LTScaleBy>();
+        typeof(LTScaleBy).GetMethod("Reset", Fields).Invoke(scaleBy, null);
+        Set(scaleBy, "amount", new Vector3(0.5f, 0.5f, 0f), "time", 1f).PlayTween();
+        Play(0.5f);
+        Assert.Equal(new Vector3(1.25f, 1.25f, 1f), scaleBy.transform.localScale);
+    }
 }
