@@ -167,8 +167,9 @@ namespace UnityEngine {
             if (length == 0f) {
                 return identity;
             }
-            float sin = MathF.Sin(angle * MathF.PI / 360f) / length;
-            return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, MathF.Cos(angle * MathF.PI / 360f));
+            float half = angle * MathF.PI / 360f;
+            float sin = MathF.Sin(half) / length;
+            return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, MathF.Cos(half));
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
