@@ -26,11 +26,11 @@ public class LTScaleBy : MonoBehaviour {
     /// </summary>
     public void PlayTween() {
         // Target is taken from the scale at call time, so repeated calls keep growing the object.
-        LTDescr ltDescr = LeanTween.scale(gameObject, transform.localScale + amount, time);
-        ltDescr.setDelay(delay);
-        ltDescr.setEase(easing);
-        ltDescr.setOnStart(() => onStart.Invoke());
-        ltDescr.setOnComplete(() => onComplete.Invoke());
+        LTDescr tweenScaleBy = LeanTween.scale(gameObject, transform.localScale + amount, time);
+        tweenScaleBy.setDelay(delay);
+        tweenScaleBy.setEase(easing);
+        tweenScaleBy.setOnStart(() => onStart.Invoke());
+        tweenScaleBy.setOnComplete(() => onComplete.Invoke());
     }
 
     void Start() {
