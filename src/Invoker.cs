@@ -15,12 +15,7 @@ public class Invoker : MonoBehaviour {
     /// </summary>
     public static void InvokeMethod(UnityAction method, float delay, bool unscaledTime = true) {
         if (m_instance != null) {
-            if (unscaledTime) {
-                m_instance.StartCoroutine(m_instance.InvokeMethodInternal(method, delay, unscaledTime));
-            }
-            else {
-                m_instance.StartCoroutine(m_instance.InvokeMethodInternal(method, delay, unscaledTime));
-            }
+            m_instance.StartCoroutine(m_instance.InvokeMethodInternal(method, delay, unscaledTime));
         }
     }
 
