@@ -19,7 +19,7 @@ public class Invoker : MonoBehaviour {
         }
     }
 
-	void Awake() {
+    void Awake() {
         if (m_instance == null) {
             m_instance = this;
         }
