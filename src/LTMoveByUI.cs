@@ -81,8 +81,7 @@ public class LTMoveByUI : MonoBehaviour {
     }
 
     void Reset() {
-        // Vector3.zero converts implicitly to the Vector2 field.
-        amount = Vector3.zero;
+        amount = Vector2.zero;
         time = 0f;
         delay = 0f;
         loopCount = 0;
